@@ -3,7 +3,6 @@ using Volo.Abp.Application;
 using Volo.Abp.Authorization;
 using Volo.Abp.Modularity;
 using Volo.Abp.Validation;
-using Volo.Abp.Validation.Localization;
 
 namespace Zalvotia.Ics.Grouting;
 

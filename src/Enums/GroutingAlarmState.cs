@@ -1,0 +1,7 @@
+namespace Zalvotia.Ics.Grouting.Enums;
+
+public enum GroutingAlarmState
+{
+    Normal = 0,
+    Alarm = 1
+}

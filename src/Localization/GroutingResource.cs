@@ -1,0 +1,5 @@
+namespace Zalvotia.Ics.Grouting.Localization;
+
+public class GroutingResource
+{
+}
