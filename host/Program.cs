@@ -15,14 +15,13 @@ app.Use(async (context, next) =>
 {
     try
     {
-        // The __tenant header (a tenant's id or name) makes that tenant current; none means the host side.
         var tenantIdOrName = context.Request.Headers["__tenant"].ToString();
         if (tenantIdOrName != "")
         {
             var tenant = context.RequestServices.GetRequiredService<ConfigurationTenantStore>().Find(tenantIdOrName);
             if (tenant == null)
             {
-                context.Response.StatusCode = StatusCodes.Status404NotFound;
+                context.Response.StatusCode = 404;
                 return;
             }
             context.RequestServices.GetRequiredService<CurrentTenant>().Id = Guid.Parse(tenant["Id"]);
@@ -33,9 +32,9 @@ app.Use(async (context, next) =>
     {
         context.Response.StatusCode = exception switch
         {
-            AbpAuthorizationException => StatusCodes.Status403Forbidden,
-            EntityNotFoundException => StatusCodes.Status404NotFound,
-            _ => StatusCodes.Status400BadRequest
+            AbpAuthorizationException => 403,
+            EntityNotFoundException => 404,
+            _ => 400
         };
         await context.Response.WriteAsJsonAsync(new { error = new { message = exception.Message } });
     }

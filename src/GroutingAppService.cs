@@ -12,21 +12,14 @@ using Zalvotia.Ics.Grouting.EntityFrameworkCore;
 
 namespace Zalvotia.Ics.Grouting;
 
-public abstract class GroutingAppService : IApplicationService, ITransientDependency
+public abstract class GroutingAppService(GroutingDbContext dbContext, IPermissionChecker permissionChecker)
+    : IApplicationService, ITransientDependency
 {
-    private readonly IPermissionChecker _permissionChecker;
-
-    protected GroutingAppService(GroutingDbContext dbContext, IPermissionChecker permissionChecker)
-    {
-        DbContext = dbContext;
-        _permissionChecker = permissionChecker;
-    }
-
-    protected GroutingDbContext DbContext { get; }
+    protected GroutingDbContext DbContext { get; } = dbContext;
 
     protected async Task CheckPolicyAsync(string name)
     {
-        if (!await _permissionChecker.IsGrantedAsync(name))
+        if (!await permissionChecker.IsGrantedAsync(name))
         {
             throw new AbpAuthorizationException($"The permission {name} is not granted.");
         }

@@ -29,15 +29,9 @@ public class PagedAndSortedResultRequestDto
     public int MaxResultCount { get; set; } = 10;
 }
 
-public class PagedResultDto<T>
+public class PagedResultDto<T>(long totalCount, IReadOnlyList<T> items)
 {
-    public PagedResultDto(long totalCount, IReadOnlyList<T> items)
-    {
-        TotalCount = totalCount;
-        Items = items;
-    }
+    public long TotalCount { get; set; } = totalCount;
 
-    public long TotalCount { get; set; }
-
-    public IReadOnlyList<T> Items { get; set; }
+    public IReadOnlyList<T> Items { get; set; } = items;
 }

@@ -3,10 +3,5 @@ using System;
 
 namespace Volo.Abp.Domain.Entities;
 
-public class EntityNotFoundException : AbpException
-{
-    public EntityNotFoundException(Type entityType, object id)
-        : base($"There is no {entityType.Name} with id {id}")
-    {
-    }
-}
+public class EntityNotFoundException(Type entityType, object id)
+    : AbpException($"There is no {entityType.Name} with id {id}");

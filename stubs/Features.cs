@@ -1,5 +1,4 @@
-// Stands in for ABP's feature definitions and its feature management module: a tenant's values come
-// from the Tenants setting, else the feature's default.
+// Stands in for ABP's features: a tenant's value from the Tenants setting, else the default.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -25,40 +24,13 @@ public interface IFeatureDefinitionContext
     FeatureGroupDefinition AddGroup(string name, LocalizableString displayName);
 }
 
-public class FeatureGroupDefinition
+public class FeatureGroupDefinition(Dictionary<string, string> defaults)
 {
-    internal Dictionary<string, string> Defaults { get; } = new();
-
     public void AddFeature(string name, string defaultValue, LocalizableString displayName,
         LocalizableString description, ToggleStringValueType valueType, bool isVisibleToClients,
         bool isAvailableToHost)
     {
-        Defaults[name] = defaultValue;
-    }
-}
-
-public class FeatureDefinitionManager : IFeatureDefinitionContext, ISingletonDependency
-{
-    private readonly List<FeatureGroupDefinition> _groups = new();
-
-    public FeatureDefinitionManager(IEnumerable<IFeatureDefinitionProvider> providers)
-    {
-        foreach (var provider in providers)
-        {
-            provider.Define(this);
-        }
-    }
-
-    public FeatureGroupDefinition AddGroup(string name, LocalizableString displayName)
-    {
-        var group = new FeatureGroupDefinition();
-        _groups.Add(group);
-        return group;
-    }
-
-    public string GetDefaultOrNull(string name)
-    {
-        return _groups.Find(g => g.Defaults.ContainsKey(name))?.Defaults[name];
+        defaults[name] = defaultValue;
     }
 }
 
@@ -67,24 +39,32 @@ public interface IFeatureChecker
     Task<bool> IsEnabledAsync(string name);
 }
 
-public class FeatureChecker : IFeatureChecker, ITransientDependency
+public class FeatureChecker : IFeatureChecker, IFeatureDefinitionContext, ITransientDependency
 {
-    private readonly FeatureDefinitionManager _definitions;
+    private readonly Dictionary<string, string> _defaults = new();
     private readonly ICurrentTenant _currentTenant;
     private readonly ConfigurationTenantStore _tenantStore;
 
-    public FeatureChecker(FeatureDefinitionManager definitions, ICurrentTenant currentTenant,
+    public FeatureChecker(IEnumerable<IFeatureDefinitionProvider> providers, ICurrentTenant currentTenant,
         ConfigurationTenantStore tenantStore)
     {
-        _definitions = definitions;
         _currentTenant = currentTenant;
         _tenantStore = tenantStore;
+        foreach (var provider in providers)
+        {
+            provider.Define(this);
+        }
+    }
+
+    public FeatureGroupDefinition AddGroup(string name, LocalizableString displayName)
+    {
+        return new FeatureGroupDefinition(_defaults);
     }
 
     public Task<bool> IsEnabledAsync(string name)
     {
         var value = _currentTenant.IsAvailable ? _tenantStore.Find(_currentTenant.Id.ToString())?["Features:" + name] : null;
-        value ??= _definitions.GetDefaultOrNull(name);
+        value ??= _defaults.GetValueOrDefault(name);
         return Task.FromResult(string.Equals(value, "true", StringComparison.OrdinalIgnoreCase));
     }
 }

@@ -1,5 +1,4 @@
-// Stands in for ABP's multi-tenancy and tenant management modules: tenants are listed in the Tenants
-// setting (Id, Name, Features), and the host makes one current per request.
+// Stands in for ABP's multi-tenancy and tenant management: tenants come from the Tenants setting.
 using System;
 using System.Linq;
 using System.Threading;
@@ -20,9 +19,7 @@ public interface ICurrentTenant
     bool IsAvailable { get; }
 }
 
-/// <summary>
-/// Kept in an AsyncLocal, so that every scope of a request sees the tenant the request made current.
-/// </summary>
+// An AsyncLocal, so that every scope of a request sees the tenant that the request made current.
 public class CurrentTenant : ICurrentTenant, ISingletonDependency
 {
     private readonly AsyncLocal<Guid?> _id = new();
@@ -36,18 +33,11 @@ public class CurrentTenant : ICurrentTenant, ISingletonDependency
     public bool IsAvailable => Id.HasValue;
 }
 
-public class ConfigurationTenantStore : ITransientDependency
+public class ConfigurationTenantStore(IConfiguration configuration) : ITransientDependency
 {
-    private readonly IConfiguration _configuration;
-
-    public ConfigurationTenantStore(IConfiguration configuration)
-    {
-        _configuration = configuration;
-    }
-
     public IConfigurationSection Find(string idOrName)
     {
-        return _configuration.GetSection("Tenants").GetChildren().FirstOrDefault(t =>
+        return configuration.GetSection("Tenants").GetChildren().FirstOrDefault(t =>
             string.Equals(t["Id"], idOrName, StringComparison.OrdinalIgnoreCase) || t["Name"] == idOrName);
     }
 }

@@ -1,5 +1,4 @@
-// Stands in for ABP's permission definitions and its identity module's permission checker. There is
-// no sign-in: every defined permission is granted unless one of its state checkers refuses it.
+// Stands in for ABP's permissions; no sign-in: a defined permission is granted unless its state checkers refuse it.
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -24,73 +23,38 @@ public interface IPermissionDefinitionContext
     PermissionGroupDefinition AddGroup(string name, LocalizableString displayName);
 }
 
-public class PermissionDefinition : IHasSimpleStateCheckers<PermissionDefinition>
+public class PermissionDefinition(string name) : IHasSimpleStateCheckers<PermissionDefinition>
 {
-    public PermissionDefinition(string name)
-    {
-        Name = name;
-    }
+    private readonly List<PermissionDefinition> _children = new();
 
-    public string Name { get; }
-
-    public List<PermissionDefinition> Children { get; } = new();
+    public string Name { get; } = name;
 
     public List<ISimpleStateChecker<PermissionDefinition>> StateCheckers { get; } = new();
 
     public PermissionDefinition AddChild(string name, LocalizableString displayName)
     {
-        var child = new PermissionDefinition(name);
-        Children.Add(child);
-        return child;
+        _children.Add(new PermissionDefinition(name));
+        return _children[^1];
+    }
+
+    internal IEnumerable<PermissionDefinition> WithChildren()
+    {
+        return _children.SelectMany(c => c.WithChildren()).Prepend(this);
     }
 }
 
 public class PermissionGroupDefinition
 {
-    private readonly List<PermissionDefinition> _permissions = new();
+    private readonly PermissionDefinition _root = new(null);
 
     public PermissionDefinition AddPermission(string name, LocalizableString displayName)
     {
-        var permission = new PermissionDefinition(name);
-        _permissions.Add(permission);
-        return permission;
+        return _root.AddChild(name, displayName);
     }
 
     public List<PermissionDefinition> GetPermissionsWithChildren()
     {
-        var all = new List<PermissionDefinition>();
-        var pending = new Stack<PermissionDefinition>(_permissions);
-        while (pending.TryPop(out var permission))
-        {
-            all.Add(permission);
-            permission.Children.ForEach(pending.Push);
-        }
-        return all;
-    }
-}
-
-public class PermissionDefinitionManager : IPermissionDefinitionContext, ISingletonDependency
-{
-    private readonly List<PermissionGroupDefinition> _groups = new();
-
-    public PermissionDefinitionManager(IEnumerable<IPermissionDefinitionProvider> providers)
-    {
-        foreach (var provider in providers)
-        {
-            provider.Define(this);
-        }
-    }
-
-    public PermissionGroupDefinition AddGroup(string name, LocalizableString displayName)
-    {
-        var group = new PermissionGroupDefinition();
-        _groups.Add(group);
-        return group;
-    }
-
-    public PermissionDefinition GetOrNull(string name)
-    {
-        return _groups.SelectMany(g => g.GetPermissionsWithChildren()).FirstOrDefault(p => p.Name == name);
+        return _root.WithChildren().Skip(1).ToList();
     }
 }
 
@@ -99,21 +63,30 @@ public interface IPermissionChecker
     Task<bool> IsGrantedAsync(string name);
 }
 
-public class PermissionChecker : IPermissionChecker, ITransientDependency
+public class PermissionChecker : IPermissionChecker, IPermissionDefinitionContext, ITransientDependency
 {
-    private readonly PermissionDefinitionManager _definitions;
+    private readonly List<PermissionGroupDefinition> _groups = new();
     private readonly ISimpleStateCheckerManager<PermissionDefinition> _stateCheckerManager;
 
-    public PermissionChecker(PermissionDefinitionManager definitions,
+    public PermissionChecker(IEnumerable<IPermissionDefinitionProvider> providers,
         ISimpleStateCheckerManager<PermissionDefinition> stateCheckerManager)
     {
-        _definitions = definitions;
         _stateCheckerManager = stateCheckerManager;
+        foreach (var provider in providers)
+        {
+            provider.Define(this);
+        }
+    }
+
+    public PermissionGroupDefinition AddGroup(string name, LocalizableString displayName)
+    {
+        _groups.Add(new PermissionGroupDefinition());
+        return _groups[^1];
     }
 
     public async Task<bool> IsGrantedAsync(string name)
     {
-        var permission = _definitions.GetOrNull(name);
+        var permission = _groups.SelectMany(g => g.GetPermissionsWithChildren()).FirstOrDefault(p => p.Name == name);
         return permission != null && await _stateCheckerManager.IsEnabledAsync(permission);
     }
 }

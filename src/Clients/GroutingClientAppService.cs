@@ -11,13 +11,9 @@ using Zalvotia.Ics.Grouting.Permissions;
 
 namespace Zalvotia.Ics.Grouting.Clients;
 
-public class GroutingClientAppService : GroutingAppService, IGroutingClientAppService
+public class GroutingClientAppService(GroutingDbContext dbContext, IPermissionChecker permissionChecker)
+    : GroutingAppService(dbContext, permissionChecker), IGroutingClientAppService
 {
-    public GroutingClientAppService(GroutingDbContext dbContext, IPermissionChecker permissionChecker)
-        : base(dbContext, permissionChecker)
-    {
-    }
-
     public async Task<GroutingClientDto> GetAsync(Guid id)
     {
         await CheckPolicyAsync(GroutingPermissions.GroutingClient.Default);
@@ -27,7 +23,7 @@ public class GroutingClientAppService : GroutingAppService, IGroutingClientAppSe
     public async Task<PagedResultDto<GroutingClientDto>> GetListAsync(PagedAndSortedResultRequestDto input)
     {
         await CheckPolicyAsync(GroutingPermissions.GroutingClient.Default);
-        var clients = await SortAndPage(DbContext.Clients, input, nameof(GroutingClient.Name)).ToListAsync();
+        var clients = await SortAndPage(DbContext.Clients, input, "Name").ToListAsync();
         return new PagedResultDto<GroutingClientDto>(await DbContext.Clients.CountAsync(),
             clients.Adapt<List<GroutingClientDto>>());
     }

@@ -9,28 +9,21 @@ using Zalvotia.Ics.Grouting.Records;
 
 namespace Zalvotia.Ics.Grouting.EntityFrameworkCore;
 
-public class GroutingDbContext : DbContext
+public class GroutingDbContext(DbContextOptions<GroutingDbContext> options, ICurrentTenant currentTenant)
+    : DbContext(options)
 {
-    private readonly ICurrentTenant _currentTenant;
-
-    public GroutingDbContext(DbContextOptions<GroutingDbContext> options, ICurrentTenant currentTenant)
-        : base(options)
-    {
-        _currentTenant = currentTenant;
-    }
-
     public DbSet<GroutingClient> Clients => Set<GroutingClient>();
 
     public DbSet<GroutingRecord> Records => Set<GroutingRecord>();
 
     public DbSet<GroutingDetail> Details => Set<GroutingDetail>();
 
-    private Guid? CurrentTenantId => _currentTenant.Id;
+    private Guid? CurrentTenantId => currentTenant.Id;
 
     protected override void OnModelCreating(ModelBuilder builder)
     {
         builder.Entity<GroutingClient>().HasQueryFilter(c => c.TenantId == CurrentTenantId && !c.IsDeleted);
-        builder.Entity<GroutingRecord>().HasQueryFilter(r => r.TenantId == CurrentTenantId);
+        builder.Entity<GroutingRecord>().HasQueryFilter(r => r.TenantId == CurrentTenantId).Ignore(r => r.ClientName);
         builder.Entity<GroutingRecord>().HasMany(r => r.Details).WithOne().HasForeignKey(d => d.RecordId);
         builder.Entity<GroutingDetail>().HasQueryFilter(d => d.TenantId == CurrentTenantId);
     }

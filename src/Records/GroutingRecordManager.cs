@@ -15,33 +15,18 @@ using Zalvotia.Ics.Grouting.Records.Etos;
 
 namespace Zalvotia.Ics.Grouting.Records;
 
-/// <summary>
-/// Stores records and their holes, checks them against the client's limits and publishes their events.
-/// </summary>
-public class GroutingRecordManager : ITransientDependency
+public class GroutingRecordManager(GroutingDbContext dbContext, IDistributedEventBus distributedEventBus)
+    : ITransientDependency
 {
-    private readonly GroutingDbContext _dbContext;
-    private readonly IDistributedEventBus _distributedEventBus;
-
-    public GroutingRecordManager(GroutingDbContext dbContext, IDistributedEventBus distributedEventBus)
-    {
-        _dbContext = dbContext;
-        _distributedEventBus = distributedEventBus;
-    }
-
     public async Task<GroutingRecord> CreateAsync(CreateUpdateGroutingRecordDto input)
     {
-        var client = input.ClientId != Guid.Empty
-            ? await _dbContext.Clients.FindAsync(input.ClientId)
-            : await _dbContext.Clients.FirstOrDefaultAsync(c => c.DeviceNo == input.DeviceNo);
-        if (client == null)
-        {
-            throw new EntityNotFoundException(typeof(GroutingClient),
-                input.ClientId != Guid.Empty ? input.ClientId : input.DeviceNo);
-        }
+        var client = await dbContext.Clients.FirstOrDefaultAsync(c =>
+                         input.ClientId != Guid.Empty ? c.Id == input.ClientId : c.DeviceNo == input.DeviceNo)
+                     ?? throw new EntityNotFoundException(typeof(GroutingClient), input.ClientId != Guid.Empty ? input.ClientId : input.DeviceNo);
 
         var record = input.Adapt<GroutingRecord>();
         record.ClientId = client.Id;
+        record.ClientName = client.Name;
         record.ServerTime = DateTime.Now;
         record.Details = (input.Details ?? new List<CreateGroutingDetailDto>()).Adapt<List<GroutingDetail>>();
         foreach (var detail in record.Details)
@@ -51,48 +36,46 @@ public class GroutingRecordManager : ITransientDependency
         }
 
         CheckAlarmState(client, record);
-        _dbContext.Records.Add(record);
-        await _dbContext.SaveChangesAsync();
+        dbContext.Records.Add(record);
+        await dbContext.SaveChangesAsync();
         await PublishAsync(record);
         return record;
     }
 
     public async Task<GroutingRecord> GetWithDetailsAsync(Guid id)
     {
-        return await _dbContext.Records.Include(r => r.Details).FirstOrDefaultAsync(r => r.Id == id)
+        return await dbContext.Records.Include(r => r.Details).FirstOrDefaultAsync(r => r.Id == id)
                ?? throw new EntityNotFoundException(typeof(GroutingRecord), id);
     }
 
-    /// <summary>
-    /// Updates the record's hole at the input's HoleLocation, or adds one there.
-    /// </summary>
-    public GroutingDetail UpdateOrAddDetail(GroutingRecord record, CreateGroutingDetailDto input)
+    // Updates the hole at each input's HoleLocation, or adds one there, then checks the record again.
+    public async Task<List<GroutingDetail>> UpdateOrAddDetailsAsync(GroutingRecord record,
+        IEnumerable<CreateGroutingDetailDto> inputs)
     {
-        var detail = record.Details.FirstOrDefault(d => d.HoleLocation == input.HoleLocation);
-        if (detail == null)
+        var details = new List<GroutingDetail>();
+        foreach (var input in inputs)
         {
-            detail = new GroutingDetail
+            var detail = record.Details.FirstOrDefault(d => d.HoleLocation == input.HoleLocation);
+            if (detail == null)
             {
-                RecordId = record.Id, DeviceNo = record.DeviceNo, BridgeNo = record.BridgeNo,
-                HoleLocation = input.HoleLocation
-            };
-            record.Details.Add(detail);
+                detail = new GroutingDetail
+                {
+                    RecordId = record.Id, DeviceNo = record.DeviceNo, BridgeNo = record.BridgeNo,
+                    HoleLocation = input.HoleLocation
+                };
+                record.Details.Add(detail);
+            }
+            input.Adapt<UpdateGroutingDetailDto, GroutingDetail>(detail);
+            details.Add(detail);
         }
 
-        input.Adapt<UpdateGroutingDetailDto, GroutingDetail>(detail);
-        return detail;
+        CheckAlarmState(await dbContext.Clients.FindAsync(record.ClientId)
+                        ?? throw new EntityNotFoundException(typeof(GroutingClient), record.ClientId), record);
+        await dbContext.SaveChangesAsync();
+        return details;
     }
 
-    public async Task CheckAlarmStateAsync(GroutingRecord record)
-    {
-        var client = await _dbContext.Clients.FindAsync(record.ClientId)
-                     ?? throw new EntityNotFoundException(typeof(GroutingClient), record.ClientId);
-        CheckAlarmState(client, record);
-    }
-
-    /// <summary>
-    /// A hole is in alarm when it is outside any of the client's limits, and a record when any of its holes is.
-    /// </summary>
+    // A hole is in alarm when it is outside any of the client's limits, and a record when any of its holes is.
     public static void CheckAlarmState(GroutingClient client, GroutingRecord record)
     {
         foreach (var detail in record.Details)
@@ -111,7 +94,7 @@ public class GroutingRecordManager : ITransientDependency
 
     public async Task PublishAsync(GroutingRecord record)
     {
-        await _distributedEventBus.PublishAsync(record.Adapt<GroutingRecordEto>());
+        await distributedEventBus.PublishAsync(record.Adapt<GroutingRecordEto>());
         foreach (var detail in record.Details)
         {
             await PublishAsync(detail);
@@ -120,6 +103,6 @@ public class GroutingRecordManager : ITransientDependency
 
     public Task PublishAsync(GroutingDetail detail)
     {
-        return _distributedEventBus.PublishAsync(detail.Adapt<GroutingDetailEto>());
+        return distributedEventBus.PublishAsync(detail.Adapt<GroutingDetailEto>());
     }
 }
