@@ -48,7 +48,7 @@ public class GroutingRecordAppService(GroutingDbContext dbContext, IPermissionCh
     public async Task<GroutingRecordDto> CreateAsync(CreateUpdateGroutingRecordDto input)
     {
         await CheckPolicyAsync(GroutingPermissions.GroutingRecord.Default);
-        return (await ToDtosAsync(await recordManager.CreateAsync(input)))[0];
+        return (await recordManager.CreateAsync(input)).Adapt<GroutingRecordDto>();
     }
 
     public async Task<GroutingRecordDto> UpdateAsync(Guid id, CreateUpdateGroutingRecordDto input)
