@@ -33,9 +33,15 @@ public abstract class GroutingTestBase : IDistributedEventHandler<GroutingRecord
 
     protected static DateTime Today => DateTime.Today;
 
-    public Task HandleEventAsync(GroutingRecordEto eventData) => Task.Run(() => Events.Add(eventData));
+    public Task HandleEventAsync(GroutingRecordEto eventData) => KeepAsync(eventData);
 
-    public Task HandleEventAsync(GroutingDetailEto eventData) => Task.Run(() => Events.Add(eventData));
+    public Task HandleEventAsync(GroutingDetailEto eventData) => KeepAsync(eventData);
+
+    private Task KeepAsync(object eventData)
+    {
+        Events.Add(eventData);
+        return Task.CompletedTask;
+    }
 
     public void Dispose()
     {
