@@ -93,7 +93,7 @@ public class GroutingImportTests : GroutingTestBase
 
         Assert.Equal(new DateTime(2026, 3, 1, 8, 0, 0), row.GetDateTime(0));
         Assert.Equal(DateTime.MinValue, row.GetDateTime(9));
-        Assert.Throws<FormatException>(() => row.GetDateTime(3));
+        Assert.Equal(DateTime.MaxValue, row.GetDateTime(3));
         Assert.Equal(new[] { "", "", "" }, new[] { row.GetString(1), row.GetString(2), row.GetString(9) });
         Assert.Equal(new[] { 0.0, 0, 0 }, new[] { row.GetNumeric(0), row.GetNumeric(2), row.GetNumeric(9) });
         Assert.Equal(2, row.GetInt(1));

@@ -79,9 +79,8 @@ public static class IRowHelper
 
         if (cell.CellType == CellType.String)
         {
-            // A text cell is parsed with the current culture and throws if it can't be read; an
-            // empty string throws too.
-            return Convert.ToDateTime(row.GetString(col));
+            // A text cell is parsed with the current culture; empty or unreadable text is a failed read.
+            return DateTime.TryParse(row.GetString(col), out var value) ? value : DateTime.MaxValue;
         }
 
         try
