@@ -11,31 +11,31 @@ public class GroutingPermissionDefinitionProvider : PermissionDefinitionProvider
     public override void Define(IPermissionDefinitionContext context)
     {
         // Every permission in this group is gated by one of the two features below.
-        var myGroup = context.AddGroup(GroutingPermissions.GroupName,
+        var groutingGroup = context.AddGroup(GroutingPermissions.GroupName,
             L("Permission:Grouting"));
 
-        var recordsPermission = myGroup.AddPermission(GroutingPermissions.GroutingRecord.Default,
+        var recordsPermission = groutingGroup.AddPermission(GroutingPermissions.GroutingRecord.Default,
             L("Permission:GroutingRecord"));
         recordsPermission.AddChild(GroutingPermissions.GroutingRecord.ViewAlarm, L("Permission:ViewAlarm"));
         recordsPermission.AddChild(GroutingPermissions.GroutingRecord.Import, L("Permission:Import"));
         recordsPermission.AddChild(GroutingPermissions.GroutingRecord.Retransmission, L("Permission:Retransmission"));
         recordsPermission.AddChild(GroutingPermissions.GroutingRecord.CheckAlarmState, L("Permission:CheckAlarmState"));
         
-        myGroup.AddPermission(GroutingPermissions.GroutingAlarmRecord.Default, L("Permission:GroutingAlarmRecord"));
+        groutingGroup.AddPermission(GroutingPermissions.GroutingAlarmRecord.Default, L("Permission:GroutingAlarmRecord"));
         
         
-        var group = myGroup.AddPermission(GroutingPermissions.GroutingClient.Default,
+        var clientsPermission = groutingGroup.AddPermission(GroutingPermissions.GroutingClient.Default,
             L("Permission:GroutingClient"));
 
-        group.AddChild(GroutingPermissions.GroutingClient.Create, L("Permission:Create"));
-        group.AddChild(GroutingPermissions.GroutingClient.Update, L("Permission:Update"));
-        group.AddChild(GroutingPermissions.GroutingClient.Delete, L("Permission:Delete"));
+        clientsPermission.AddChild(GroutingPermissions.GroutingClient.Create, L("Permission:Create"));
+        clientsPermission.AddChild(GroutingPermissions.GroutingClient.Update, L("Permission:Update"));
+        clientsPermission.AddChild(GroutingPermissions.GroutingClient.Delete, L("Permission:Delete"));
         
         // One checker per feature is shared by all the permissions it gates.
-        var featureSimpleStateChecker = new GroutingFeatureSimpleStateChecker(GroutingFeatures.EnableModule);
+        var moduleSimpleStateChecker = new GroutingFeatureSimpleStateChecker(GroutingFeatures.EnableModule);
         var importSimpleStateChecker = new GroutingFeatureSimpleStateChecker(
             GroutingFeatures.EnableImportData);
-        foreach (var item in myGroup.GetPermissionsWithChildren())
+        foreach (var item in groutingGroup.GetPermissionsWithChildren())
         {
             switch (item.Name)
             {
@@ -47,7 +47,7 @@ public class GroutingPermissionDefinitionProvider : PermissionDefinitionProvider
                     break;
                 // Everything else, child permissions included, follows the module switch.
                 default:
-                    item.StateCheckers.Add(featureSimpleStateChecker);
+                    item.StateCheckers.Add(moduleSimpleStateChecker);
                     break;
             }
         }
